@@ -25,9 +25,8 @@ public class Weapons : MonoBehaviour
 
     public void Start()
     {
-        // Starting at the full cooldown lets the shield become usable on the first frame instead
-        // of waiting out a cooldown.
-        _cDShieldRate = GameManager.Instance.shieldCD;
+        // Starting the cooldown at zero makes the shield wait a full shieldCD before its first use.
+        _cDShieldRate = 0;
     }
 
     void Update()
