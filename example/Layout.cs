@@ -225,7 +225,7 @@ public static class Layout
         dummy.door = d;
         dummy.strawSpawn = Make("StrawSpawn", 0, 1, 0, dummy.transform).transform;
         dummy.straw = Effect("Straw");
-        var target = Box(Make("Target", x - 8, 1, z - 4), 1, 2, 1, false).AddComponent<Dianna>();
+        var target = Box(Make("Target", x - 8, 1, z), 1, 2, 1, false).AddComponent<Dianna>();
         target.door = d;
         target.splinters = Effect("Splinters");
         return door;

@@ -14,6 +14,7 @@ public abstract class Play
 
     protected static GameManager Gm => GameManager.Instance;
     protected static GameObject Player => GameManager.Instance.player;
+    protected static UnityEngine.UI.Text Bubble => Player.GetComponent<TextBox>().sofiDialoge;
 
     protected static void Frames(int n, params KeyCode[] held)
     {

@@ -1,11 +1,9 @@
 using UnityEngine;
-using UnityEngine.UI;
 using static UnityEngine.KeyCode;
 
 public class PlayerTests : Play
 {
     static Weapons Weapons => Player.GetComponent<Weapons>();
-    static Text Bubble => Player.GetComponent<TextBox>().sofiDialoge;
     static float Facing => Player.transform.rotation.eulerAngles.y;
 
     [Fact]
