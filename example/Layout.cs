@@ -94,7 +94,7 @@ public static class Layout
         (m.hPE03, m.damageE03, m.speedE03) = (80, 20, 1.5f);
         m.turretHP = 40;
         m.bulletDamage = 5;
-        m.turretFireTime = 2;
+        m.turretFireTime = 1.8f;
         m.refresh = 4;
         m.turretFireRate = 0.5f;
         m.actionButton = KeyCode.E;
@@ -284,7 +284,7 @@ public static class Layout
         turret.turret = t;
         turret.force = 10;
         turret.splinters = Effect("Splinters");
-        turret.turretHead = Make("Head", 0, 0.5f, 0, t.transform);
+        turret.turretHead = Make("Head", 0, 0, 0, t.transform);
         turret.spawn = Make("BulletSpawn", 0, 0, 0.8f, turret.turretHead.transform).transform;
         turret.bulletObj = Bullet();
         return turret;
