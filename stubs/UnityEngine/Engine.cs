@@ -195,7 +195,7 @@ namespace UnityEngine
         internal static double time;
     }
 
-    public enum KeyCode { None, A, D, E, P, Q, S, W, Space, Escape, LeftShift, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1 }
+    public enum KeyCode { None, A, D, E, P, Q, S, W, Space, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Mouse1 }
 
     public static class Input
     {
@@ -223,7 +223,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine(message);
     }
 

@@ -61,7 +61,7 @@ namespace UnityEngine
         public void Move(Vector3 motion) => transform.position += motion;
     }
 
-    public enum ForceMode { Force, Impulse, VelocityChange }
+    public enum ForceMode { Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
