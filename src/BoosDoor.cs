@@ -4,9 +4,16 @@ public class BoosDoor : MonoBehaviour
 {
     public GameObject sparks, doorR, doorL, ivy;
     public float timer;
-    bool open, ivyDestoyed;
+    bool open, ivyDestoyed, action, stepped;
+    public void Update()
+    {
+        // A press is kept until a physics step has run, so OnTriggerStay sees it at any frame rate.
+        action = Input.GetKeyDown(GameManager.Instance.actionButton) || action && !stepped;
+        stepped = false;
+    }
     public void FixedUpdate()
     {
+        stepped = true;
         if(open)
         {
             if(timer < 1.7)
@@ -39,7 +46,7 @@ public class BoosDoor : MonoBehaviour
     }
     public void OnTriggerStay(Collider other)
     {
-        if (other.tag == "Player" && Input.GetKeyDown(GameManager.Instance.actionButton) && !open)
+        if (other.tag == "Player" && action && !open)
         {
             if(GameManager.Instance.bossKey == true)
             {

@@ -89,13 +89,13 @@ public class Enemy : MonoBehaviour
             targetVector = target.transform.position;
             _agent.SetDestination(targetVector);
         }
-        if(transform.position.x == point01.position.x && transform.position.z == point01.transform.position.z)
+        if(new Vector3(transform.position.x - point01.position.x, 0, transform.position.z - point01.transform.position.z).magnitude <= _agent.stoppingDistance + 0.1f)
         {
             target = point02;
             targetVector = target.transform.position;
             _agent.SetDestination(targetVector);
         }
-        if(transform.position.x == point02.position.x && transform.position.z == point02.transform.position.z)
+        if(new Vector3(transform.position.x - point02.position.x, 0, transform.position.z - point02.transform.position.z).magnitude <= _agent.stoppingDistance + 0.1f)
         {
             target = point01;
             targetVector = target.transform.position;

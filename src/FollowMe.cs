@@ -9,7 +9,7 @@ public class FollowMe : MonoBehaviour
 
     void Start()
     {
-        target = GameObject.FindGameObjectWithTag(tag).transform;
+        target = GameObject.FindGameObjectWithTag(tag)?.transform;
     }
 
     void Update()

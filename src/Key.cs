@@ -4,8 +4,12 @@ public class Key : MonoBehaviour
 {
     public bool collected;
     public float counter, get;
+    bool action, stepped;
     private void Update()
     {
+        // A press is kept until a physics step has run, so OnTriggerStay sees it at any frame rate.
+        action = Input.GetKeyDown(GameManager.Instance.actionButton) || action && !stepped;
+        stepped = false;
         if (!collected)
         {
             transform.Rotate(0, 5, 0);
@@ -22,9 +26,13 @@ public class Key : MonoBehaviour
             }
         }
     }
+    private void FixedUpdate()
+    {
+        stepped = true;
+    }
     public void OnTriggerStay(Collider other)
     {
-        if(other.tag == "Player" && Input.GetKeyDown(GameManager.Instance.actionButton))
+        if(other.tag == "Player" && action)
         {
             gameObject.GetComponent<SphereCollider>().enabled = false;
             GameManager.Instance.key = true;

@@ -26,6 +26,7 @@ public class TextBox : MonoBehaviour
         textLifeTime = lifeTime;
         sofiDialoge.text = txt;
         sofiDialoge.fontSize = textSize;
+        StopAllCoroutines();
         StartCoroutine(TextOnScreen());
     }
 

@@ -5,12 +5,20 @@ public class TutorialDoor : MonoBehaviour
     public GameObject doorR, doorL;
     public float timer;
     public bool open;
+    bool action, stepped;
 
     [Header("Goals")]
     public int dianaGoalHits, dummyGoalHits;
 
+    private void Update()
+    {
+        // A press is kept until a physics step has run, so OnTriggerStay sees it at any frame rate.
+        action = Input.GetKeyDown(GameManager.Instance.actionButton) || action && !stepped;
+        stepped = false;
+    }
     private void FixedUpdate()
     {
+        stepped = true;
         if (open)
         {
             if (timer < 0.65f)
@@ -23,7 +31,7 @@ public class TutorialDoor : MonoBehaviour
     }
     public void OnTriggerStay(Collider other)
     {
-        if (other.tag == "Player" && Input.GetKeyDown(GameManager.Instance.actionButton) && !open)
+        if (other.tag == "Player" && action && !open)
         {
             if (GameManager.Instance.key == true)
             {

@@ -39,7 +39,7 @@ public class Weapons : MonoBehaviour
             canShield = false;
         }
 
-        if (Input.GetKeyUp(swordButton))
+        if (Input.GetKeyUp(swordButton) && sword.activeSelf)
         {
             sword.gameObject.SetActive(false);
             canBow = true;
@@ -77,7 +77,7 @@ public class Weapons : MonoBehaviour
             canShield = true;
             fire = true;
         }
-        else if (Input.GetKeyUp(bowButton) && _cDBowRate < GameManager.Instance.bowCD && !fire)
+        else if (Input.GetKeyUp(bowButton) && _cDBowRate < GameManager.Instance.bowCD && !fire && canBow)
         {
             GameManager.Instance.currentPlayerSpeed = GameManager.Instance.playerSpeed;
             bow.SetActive(false);
@@ -90,13 +90,13 @@ public class Weapons : MonoBehaviour
 
         #region Shield
         // Runs every frame until the timer passes shieldCD, keeping the shield off meanwhile. Once
-        // past, this block stops and canShield stays true.
+        // past, this block stops and canShield turns true, or, if the sword or bow is out, on its release.
         if(_cDShieldRate <= GameManager.Instance.shieldCD)
         {
             _cDShieldRate += Time.deltaTime;
             canShield = false;
             shield.SetActive(false);
-            if (_cDShieldRate >= GameManager.Instance.shieldCD)
+            if (_cDShieldRate >= GameManager.Instance.shieldCD && !bow.activeSelf && !sword.activeSelf)
             {
                 canShield = true;
             }
@@ -113,7 +113,7 @@ public class Weapons : MonoBehaviour
             canBow = false;
         }
 
-        if(Input.GetKeyUp(shieldButton))
+        if(Input.GetKeyUp(shieldButton) && !bow.activeSelf && !sword.activeSelf)
         {
             _shieldUp = 0;
             shield.SetActive(false);

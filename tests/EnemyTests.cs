@@ -9,6 +9,7 @@ public class EnemyTests : Play
     {
         Core();
         var e = new[] { Layout.Enemy(1, 20, 0), Layout.Enemy(2, 20, 10), Layout.Enemy(3, 20, 20) };
+        e[0].GetComponent<NavMeshAgent>().stoppingDistance = 0.5f;
         Frames(10);
         Assert.Equal((30f, 10f, 3f), (e[0].currentHp, e[0].currentDamage, e[0].defSpeed));
         Assert.Equal((50f, 15f, 2f), (e[1].currentHp, e[1].currentDamage, e[1].defSpeed));
@@ -16,7 +17,7 @@ public class EnemyTests : Play
         Assert.Same(e[0].point02, e[0].target);
         Frames(70);
         Assert.Same(e[0].point01, e[0].target);
-        Assert.InRange(e[0].transform.position.x, 23, 23.9f);
+        Assert.InRange(e[0].transform.position.x, 21.5f, 23.5f);
     }
 
     [Fact]

@@ -42,7 +42,7 @@ public class LevelTests : Play
         var key = Layout.Key(0, 0.5f);
         var door = Layout.TutorialDoor(3, 4);
         Frames(1);
-        Frames(1, E);
+        PressBetweenSteps(E);
         Assert.True(Gm.key);
         for (int i = 0; i < 2; i++)
         {
@@ -57,7 +57,7 @@ public class LevelTests : Play
         Assert.Equal(0, door.dianaGoalHits);
         Player.transform.position = new Vector3(3, 1, 4);
         Frames(1);
-        Frames(1, E);
+        PressBetweenSteps(E);
         Assert.True(door.open && !Gm.key && !door.GetComponent<BoxCollider>().enabled);
         Frames(40);
         Assert.InRange(door.doorL.transform.rotation.eulerAngles.y, 85, 95);
@@ -69,13 +69,13 @@ public class LevelTests : Play
         Core();
         var door = Layout.TutorialDoor(0, 0);
         Frames(1);
-        Frames(1, E);
+        Frames(2, E);
         Assert.Equal("Where's\nmy\nkey?", Bubble.text);
         Gm.key = true;
         door.Hit("Dummy");
         door.Hit("Dummy");
         Frames(1);
-        Frames(1, E);
+        Frames(2, E);
         Assert.Equal((0, 1), (door.dummyGoalHits, door.dianaGoalHits));
         Assert.Equal("I need\nto train\nmore", Bubble.text);
         Assert.False(door.open);
@@ -88,7 +88,7 @@ public class LevelTests : Play
         var door = Layout.BossDoor(0, 1.4f);
         var key = Layout.BossKey(5, 0);
         Frames(1);
-        Frames(1, E);
+        Frames(2, E);
         Assert.Equal("I need \n the \n key", Bubble.text);
         Frames(1, Mouse0);
         Frames(2);
@@ -99,12 +99,12 @@ public class LevelTests : Play
         Assert.True(door.GetComponent<BoxCollider>().enabled);
         Player.transform.position = new Vector3(5, 1, 0);
         Frames(1);
-        Frames(1, E);
+        PressBetweenSteps(E);
         Assert.True(Gm.bossKey);
         Assert.Same(Player.transform, key.transform.parent);
         Player.transform.position = Vector3.zero;
         Frames(1);
-        Frames(1, E);
+        PressBetweenSteps(E);
         Frames(1);
         Assert.False(Gm.bossKey || door.GetComponent<BoxCollider>().enabled);
         Frames(90);

@@ -21,6 +21,15 @@ public abstract class Play
         for (int i = 0; i < n; i++) Engine.Frame(held);
     }
 
+    // Presses the key on a frame of 0.005 s, which has no physics step, and plays on to the next step.
+    protected static void PressBetweenSteps(KeyCode key)
+    {
+        Time.captureDeltaTime = 0.005f;
+        Frames(1, key);
+        Frames(3);
+        Time.captureDeltaTime = 0;
+    }
+
     // The core of the level, played until the player stands and its scripts have started.
     protected static GameManager Core()
     {

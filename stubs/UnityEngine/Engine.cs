@@ -13,11 +13,12 @@ namespace UnityEngine
     {
         internal static List<GameObject> objects = new();
         internal static List<Object> doomed = new();
-        static List<Routine> routines = new();
+        internal static List<Routine> routines = new();
         static HashSet<(Collider, Collider)> touching = new();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new();
         internal static int scene;
         internal static int? loading;
+        static float fixedDue;
 
         // The host lays out the scene with this index once it has loaded.
         public static Action<int> SceneLoaded;
@@ -35,7 +36,8 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Tree(GameObject g) => g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g);
         static bool Ready(MonoBehaviour b) => b.enabled && !b.dying && b.gameObject.inScene && b.gameObject.activeInHierarchy;
 
-        // One frame of 0.02 s with these keys held.
+        // One frame of 0.02 s (or Time.captureDeltaTime) with these keys held; a fixed step for each
+        // fixedDeltaTime of game time passed.
         public static void Frame(params KeyCode[] held)
         {
             Input.Hold(held);
@@ -47,7 +49,7 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
-            if (Time.timeScale > 0)
+            for (fixedDue += Time.deltaTime; fixedDue >= Time.fixedDeltaTime - 1e-6f; fixedDue -= Time.fixedDeltaTime)
             {
                 Send("FixedUpdate");
                 foreach (var r in All<Rigidbody>()) r.Step(Time.fixedDeltaTime);
@@ -80,6 +82,7 @@ namespace UnityEngine
             loading = null;
             scene = 0;
             Time.timeScale = 1;
+            Time.captureDeltaTime = fixedDue = 0;
             Time.time = 0;
             Input.mousePosition = Vector3.zero;
             Input.Hold();
@@ -189,8 +192,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float timeScale = 1;
-        public static float deltaTime => 0.02f * timeScale;
+        public static float timeScale = 1, captureDeltaTime;
+        public static float deltaTime => (captureDeltaTime > 0 ? captureDeltaTime : 0.02f) * timeScale;
         public static float fixedDeltaTime => 0.02f;
         internal static double time;
     }

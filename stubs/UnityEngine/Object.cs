@@ -114,6 +114,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public void StartCoroutine(System.Collections.IEnumerator routine) => Engine.Run(new Engine.Routine { owner = this, it = routine });
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
     public class Transform : Component

@@ -110,10 +110,11 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    // Goes straight toward its destination, by at most speed x deltaTime a frame, landing on it.
+    // Goes straight toward its destination, by at most speed x deltaTime a frame, landing on it;
+    // it stands once within stoppingDistance.
     public class NavMeshAgent : Behaviour
     {
-        public float speed;
+        public float speed, stoppingDistance;
         public Vector3 velocity;
         Vector3? destination;
 
@@ -128,7 +129,8 @@ namespace UnityEngine.AI
             if (destination is not Vector3 to) return;
             var from = transform.position;
             var way = to - from;
-            transform.position = way.magnitude <= speed * dt ? to : from + way.normalized * (speed * dt);
+            if (way.magnitude > stoppingDistance)
+                transform.position = way.magnitude <= speed * dt ? to : from + way.normalized * (speed * dt);
             velocity = dt > 0 ? (transform.position - from) / dt : Vector3.zero;
         }
     }
