@@ -32,7 +32,7 @@ public class BoosDoor : MonoBehaviour
     {
         if(other.tag == "Sword")
         {
-            ivy.gameObject.SetActive(false);
+            ivy.SetActive(false);
             ivyDestoyed = true;
             Vector3 force = other.transform.position - transform.position;
             force.Normalize();     

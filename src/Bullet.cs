@@ -9,7 +9,7 @@ public class Bullet : MonoBehaviour
     
     void Update()
     {
-        currentLifeTime += Time.deltaTime * 1f;
+        currentLifeTime += Time.deltaTime;
         transform.Rotate(0f, 0f, 3.5f);
         if(currentLifeTime >= bulletLifeTime)
         {

@@ -23,7 +23,7 @@ public class Enemy : MonoBehaviour
     {
         _agent = GetComponent<NavMeshAgent>();
         target = point01;
-        targetVector = target.transform.position;
+        targetVector = target.position;
         _agent.SetDestination(targetVector);
         stuntTime = 0;
         rb =GetComponent<Rigidbody>();
@@ -86,25 +86,25 @@ public class Enemy : MonoBehaviour
         if(target == null)
         {
             target = point01;
-            targetVector = target.transform.position;
+            targetVector = target.position;
             _agent.SetDestination(targetVector);
         }
-        if(new Vector3(transform.position.x - point01.position.x, 0, transform.position.z - point01.transform.position.z).magnitude <= _agent.stoppingDistance + 0.1f)
+        if(new Vector3(transform.position.x - point01.position.x, 0, transform.position.z - point01.position.z).magnitude <= _agent.stoppingDistance + 0.1f)
         {
             target = point02;
-            targetVector = target.transform.position;
+            targetVector = target.position;
             _agent.SetDestination(targetVector);
         }
-        if(new Vector3(transform.position.x - point02.position.x, 0, transform.position.z - point02.transform.position.z).magnitude <= _agent.stoppingDistance + 0.1f)
+        if(new Vector3(transform.position.x - point02.position.x, 0, transform.position.z - point02.position.z).magnitude <= _agent.stoppingDistance + 0.1f)
         {
             target = point01;
-            targetVector = target.transform.position;
+            targetVector = target.position;
             _agent.SetDestination(targetVector);
         }
         if(canAtk)
         {
-            target = GameManager.Instance.player.GetComponent<Transform>();
-            targetVector = target.transform.position;
+            target = GameManager.Instance.player.transform;
+            targetVector = target.position;
             _agent.SetDestination(targetVector);
         }
 
@@ -114,7 +114,7 @@ public class Enemy : MonoBehaviour
             if (looking >= 3)
             {
                 target = point01;
-                targetVector = target.transform.position;
+                targetVector = target.position;
                 _agent.SetDestination(targetVector);
                 looking = 0;
             }
@@ -154,7 +154,7 @@ public class Enemy : MonoBehaviour
         if(other.tag == "Arrow" && arrowDef == true)
         {
             other.GetComponent<Rigidbody>().isKinematic =true;
-            other.GetComponent<Transform>().parent = transform;
+            other.transform.parent = transform;
         }
 
         if(other.tag == "Shield")

@@ -34,14 +34,14 @@ public class Weapons : MonoBehaviour
         #region Sword
         if (Input.GetKeyDown(swordButton) && canSword && !GameManager.Instance.pause)
         {
-            sword.gameObject.SetActive(true);
+            sword.SetActive(true);
             canBow = false;
             canShield = false;
         }
 
         if (Input.GetKeyUp(swordButton) && sword.activeSelf)
         {
-            sword.gameObject.SetActive(false);
+            sword.SetActive(false);
             canBow = true;
             canShield = true;
         }

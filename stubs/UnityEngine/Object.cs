@@ -79,7 +79,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         internal bool gone => destroyed || dying || transform.parent is not null && transform.parent.gameObject.gone;
