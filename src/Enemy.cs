@@ -7,7 +7,7 @@ public class Enemy : MonoBehaviour
     [SerializeField] public Transform target;
     public Transform point01 , point02;
     public bool canAtk;
-    float visionRatio;
+    float visionRadius;
     public LayerMask objective;
     NavMeshAgent _agent;
     public Rigidbody rb;
@@ -36,7 +36,7 @@ public class Enemy : MonoBehaviour
                 currentHp = GameManager.Instance.hPE01;
                 currentDamage = GameManager.Instance.damageE01;
                 defSpeed = GameManager.Instance.speedE01;
-                visionRatio =  8f;
+                visionRadius =  8f;
                 arrowDef = false;
                 break;
 
@@ -44,14 +44,14 @@ public class Enemy : MonoBehaviour
                 currentHp = GameManager.Instance.hPE02;
                 currentDamage = GameManager.Instance.damageE02;
                 defSpeed = GameManager.Instance.speedE02;
-                visionRatio = 11f;
+                visionRadius = 11f;
                 arrowDef = false;
                 break;
             case 3:
                 currentHp = GameManager.Instance.hPE03;
                 currentDamage = GameManager.Instance.damageE03;
                 defSpeed = GameManager.Instance.speedE03;
-                visionRatio = 6f;
+                visionRadius = 6f;
                 arrowDef = true;
                 break;
         }
@@ -61,7 +61,7 @@ public class Enemy : MonoBehaviour
     }
     public void Update()
     {
-        canAtk = Physics.CheckSphere(transform.position, visionRatio, objective);
+        canAtk = Physics.CheckSphere(transform.position, visionRadius, objective);
         if(currentHp <= 0)
         {
             Destroy(point01.gameObject);

@@ -47,13 +47,12 @@ public class Turret : MonoBehaviour
             cd += Time.deltaTime;
 
             Quaternion rot = Quaternion.LookRotation(other.transform.position - turretHead.transform.position);
-            Vector3 root = rot.eulerAngles;
-            turretHead.transform.rotation = Quaternion.Euler(0, root.y , 0);
+            turretHead.transform.rotation = Quaternion.Euler(0, rot.eulerAngles.y , 0);
 
             if(fireCd >= fireRate && cd <= fireTime)
             {
-                Rigidbody i = Instantiate(bulletObj, spawn.position, spawn.rotation);
-                i.AddForce(spawn.forward * force, ForceMode.Impulse);
+                Rigidbody bullet = Instantiate(bulletObj, spawn.position, spawn.rotation);
+                bullet.AddForce(spawn.forward * force, ForceMode.Impulse);
                 fireCd = 0;
             }
             if(cd >= refresh)
