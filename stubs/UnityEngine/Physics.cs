@@ -135,7 +135,3 @@ namespace UnityEngine.AI
         }
     }
 }
-
-namespace UnityEngine.Animations
-{
-}
